@@ -1,0 +1,122 @@
+// Stand-in for the ArabicSupport library, which NuGet does not serve: gives Arabic and Persian letters their joined
+// presentation forms and lays each line out right to left for a left-to-right renderer.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace ArabicSupport
+{
+    public static class ArabicFixer
+    {
+        // Letters that join only the letter before them; ء joins neither.
+        private const string RightJoining = "آأؤإاةدذرزوىژ";
+        private const string Alefs = "آأإا";
+
+        // Each letter's isolated presentation form; its final, initial and medial forms follow it.
+        private static readonly Dictionary<char, char> Isolated = new Dictionary<char, char>();
+        private static readonly Dictionary<char, char> Letter = new Dictionary<char, char>();
+
+        static ArabicFixer()
+        {
+            var form = '\uFE80';
+            for (var letter = 'ء'; letter <= 'ي'; letter++)
+            {
+                if (letter < '\u063B' || letter > '\u0640')
+                {
+                    Add(letter, form);
+                    form += (char)Forms(letter);
+                }
+            }
+            Add('پ', '\uFB56');
+            Add('چ', '\uFB7A');
+            Add('ژ', '\uFB8A');
+            Add('گ', '\uFB92');
+        }
+
+        public static string Fix(string str, bool showTashkeel, bool useHinduNumbers)
+        {
+            var text = new StringBuilder();
+            foreach (var ch in str)
+            {
+                if (showTashkeel || !IsHaraka(ch))
+                {
+                    text.Append(useHinduNumbers && ch >= '0' && ch <= '9' ? (char)(ch - '0' + '\u0660')
+                        : Letter.TryGetValue(ch, out var letter) ? letter : ch);
+                }
+            }
+            return string.Join("\n", Shape(text.ToString()).Split('\n').Select(RightToLeft));
+        }
+
+        private static void Add(char letter, char isolated)
+        {
+            Isolated[letter] = isolated;
+            Letter[isolated] = letter;
+        }
+
+        private static bool IsHaraka(char ch)
+        {
+            return ch >= '\u064B' && ch <= '\u0652';
+        }
+
+        private static int Forms(char ch)
+        {
+            return !Isolated.ContainsKey(ch) ? 0 : ch == 'ء' ? 1 : RightJoining.IndexOf(ch) >= 0 ? 2 : 4;
+        }
+
+        // The forms of the letter next to text[i] in the direction of step, harakat passed over.
+        private static int NeighbourForms(string text, int i, int step)
+        {
+            for (i += step; i >= 0 && i < text.Length && IsHaraka(text[i]); i += step)
+            {
+            }
+            return i >= 0 && i < text.Length ? Forms(text[i]) : 0;
+        }
+
+        private static string Shape(string text)
+        {
+            var result = new StringBuilder();
+            for (var i = 0; i < text.Length; i++)
+            {
+                var forms = Forms(text[i]);
+                var joinsBefore = forms > 1 && NeighbourForms(text, i, -1) == 4;
+                var alef = text[i] == 'ل' && i + 1 < text.Length ? Alefs.IndexOf(text[i + 1]) : -1;
+                if (alef >= 0)
+                {
+                    result.Append((char)('\uFEF5' + alef * 2 + (joinsBefore ? 1 : 0)));
+                    i++;
+                }
+                else if (forms == 0)
+                {
+                    result.Append(text[i]);
+                }
+                else
+                {
+                    var joinsAfter = forms == 4 && NeighbourForms(text, i, 1) > 1;
+                    result.Append((char)(Isolated[text[i]] + (joinsBefore ? 1 : 0) + (joinsAfter ? 2 : 0)));
+                }
+            }
+            return result.ToString();
+        }
+
+        // Reverses the line, each letter keeping its harakat after it and each run of Latin letters and digits its order.
+        private static string RightToLeft(string line)
+        {
+            var result = new StringBuilder();
+            for (int end = line.Length, start; end > 0; end = start)
+            {
+                start = end - 1;
+                while (start > 0 && (IsLeftToRight(line[start]) ? IsLeftToRight(line[start - 1]) : IsHaraka(line[start])))
+                {
+                    start--;
+                }
+                result.Append(line, start, end - start);
+            }
+            return result.ToString();
+        }
+
+        private static bool IsLeftToRight(char ch)
+        {
+            return char.IsDigit(ch) || char.IsLetter(ch) && ch < '\u0590';
+        }
+    }
+}
