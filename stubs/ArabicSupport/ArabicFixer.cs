@@ -1,4 +1,4 @@
-// Stand-in for the ArabicSupport library, which NuGet does not serve: gives Arabic and Persian letters their joined
+// Stand-in for the ArabicSupport library, which NuGet does not serve: joins Arabic and Persian letters in their
 // presentation forms and lays each line out right to left for a left-to-right renderer.
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,7 @@ namespace ArabicSupport
         private const string RightJoining = "آأؤإاةدذرزوىژ";
         private const string Alefs = "آأإا";
 
-        // Each letter's isolated presentation form; its final, initial and medial forms follow it.
+        // Each letter's isolated form, followed by its final, initial and medial forms; and back.
         private static readonly Dictionary<char, char> Isolated = new Dictionary<char, char>();
         private static readonly Dictionary<char, char> Letter = new Dictionary<char, char>();
 
@@ -36,13 +36,9 @@ namespace ArabicSupport
         public static string Fix(string str, bool showTashkeel, bool useHinduNumbers)
         {
             var text = new StringBuilder();
-            foreach (var ch in str)
+            foreach (var ch in str.Where(ch => showTashkeel || !IsHaraka(ch)))
             {
-                if (showTashkeel || !IsHaraka(ch))
-                {
-                    text.Append(useHinduNumbers && ch >= '0' && ch <= '9' ? (char)(ch - '0' + '\u0660')
-                        : Letter.TryGetValue(ch, out var letter) ? letter : ch);
-                }
+                text.Append(useHinduNumbers && char.IsAsciiDigit(ch) ? (char)(ch + 0x0630) : Letter.GetValueOrDefault(ch, ch));
             }
             return string.Join("\n", Shape(text.ToString()).Split('\n').Select(RightToLeft));
         }
@@ -53,22 +49,18 @@ namespace ArabicSupport
             Letter[isolated] = letter;
         }
 
-        private static bool IsHaraka(char ch)
-        {
-            return ch >= '\u064B' && ch <= '\u0652';
-        }
+        private static bool IsHaraka(char ch) => ch >= '\u064B' && ch <= '\u0652';
 
-        private static int Forms(char ch)
-        {
-            return !Isolated.ContainsKey(ch) ? 0 : ch == 'ء' ? 1 : RightJoining.IndexOf(ch) >= 0 ? 2 : 4;
-        }
+        private static int Forms(char ch) => !Isolated.ContainsKey(ch) ? 0 : ch == 'ء' ? 1 : RightJoining.Contains(ch) ? 2 : 4;
 
-        // The forms of the letter next to text[i] in the direction of step, harakat passed over.
+        // The forms of the letter beside text[i] on the side of step, past any harakat.
         private static int NeighbourForms(string text, int i, int step)
         {
-            for (i += step; i >= 0 && i < text.Length && IsHaraka(text[i]); i += step)
+            do
             {
+                i += step;
             }
+            while (i >= 0 && i < text.Length && IsHaraka(text[i]));
             return i >= 0 && i < text.Length ? Forms(text[i]) : 0;
         }
 
@@ -78,21 +70,17 @@ namespace ArabicSupport
             for (var i = 0; i < text.Length; i++)
             {
                 var forms = Forms(text[i]);
-                var joinsBefore = forms > 1 && NeighbourForms(text, i, -1) == 4;
+                var joinsBefore = forms > 1 && NeighbourForms(text, i, -1) == 4 ? 1 : 0;
                 var alef = text[i] == 'ل' && i + 1 < text.Length ? Alefs.IndexOf(text[i + 1]) : -1;
                 if (alef >= 0)
                 {
-                    result.Append((char)('\uFEF5' + alef * 2 + (joinsBefore ? 1 : 0)));
+                    result.Append((char)('\uFEF5' + alef * 2 + joinsBefore));
                     i++;
-                }
-                else if (forms == 0)
-                {
-                    result.Append(text[i]);
                 }
                 else
                 {
-                    var joinsAfter = forms == 4 && NeighbourForms(text, i, 1) > 1;
-                    result.Append((char)(Isolated[text[i]] + (joinsBefore ? 1 : 0) + (joinsAfter ? 2 : 0)));
+                    var joinsAfter = forms == 4 && NeighbourForms(text, i, 1) > 1 ? 2 : 0;
+                    result.Append(forms == 0 ? text[i] : (char)(Isolated[text[i]] + joinsBefore + joinsAfter));
                 }
             }
             return result.ToString();
@@ -114,9 +102,6 @@ namespace ArabicSupport
             return result.ToString();
         }
 
-        private static bool IsLeftToRight(char ch)
-        {
-            return char.IsDigit(ch) || char.IsLetter(ch) && ch < '\u0590';
-        }
+        private static bool IsLeftToRight(char ch) => char.IsDigit(ch) || char.IsLetter(ch) && ch < '\u0590';
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for Unity's web requests (UnityEngine.Networking): fetches its URL over HTTP with HttpClient and is done
-// before SendWebRequest returns.
+// Stand-in for Unity's web requests (UnityEngine.Networking): fetches over HTTP with HttpClient, done when sent.
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -16,17 +15,14 @@ namespace UnityEngine.Networking
             _url = url;
         }
 
-        public DownloadHandler downloadHandler { get; set; }
-        public bool isDone { get; private set; }
+        public DownloadHandler downloadHandler;
+        public bool isDone;
         public float downloadProgress => isDone ? 1 : 0;
-        public bool isHttpError { get; private set; }
-        public bool isNetworkError { get; private set; }
-        public string error { get; private set; }
+        public bool isHttpError;
+        public bool isNetworkError;
+        public string error;
 
-        public static UnityWebRequest Get(string url)
-        {
-            return new UnityWebRequest(url) { downloadHandler = new DownloadHandler() };
-        }
+        public static UnityWebRequest Get(string url) => new UnityWebRequest(url) { downloadHandler = new DownloadHandler() };
 
         public AsyncOperation SendWebRequest()
         {
@@ -34,8 +30,8 @@ namespace UnityEngine.Networking
             {
                 using var response = Client.Send(new HttpRequestMessage(HttpMethod.Get, _url));
                 isHttpError = (int)response.StatusCode >= 400;
-                error = isHttpError ? $"HTTP/1.1 {(int)response.StatusCode} {response.ReasonPhrase}" : null;
-                downloadHandler?.Receive(response.Content.ReadAsStream());
+                error = isHttpError ? response.ReasonPhrase : null;
+                downloadHandler?.Receive(response.Content.ReadAsByteArrayAsync().Result);
             }
             catch (HttpRequestException e)
             {
@@ -49,16 +45,9 @@ namespace UnityEngine.Networking
 
     public class DownloadHandler
     {
-        private byte[] _data;
+        public string text { get; private set; }
 
-        public string text => Encoding.UTF8.GetString(_data);
-
-        internal virtual void Receive(Stream body)
-        {
-            var buffer = new MemoryStream();
-            body.CopyTo(buffer);
-            _data = buffer.ToArray();
-        }
+        internal virtual void Receive(byte[] data) => text = Encoding.UTF8.GetString(data);
     }
 
     public class DownloadHandlerFile : DownloadHandler
@@ -70,10 +59,6 @@ namespace UnityEngine.Networking
             _path = path;
         }
 
-        internal override void Receive(Stream body)
-        {
-            using var file = File.Create(_path);
-            body.CopyTo(file);
-        }
+        internal override void Receive(byte[] data) => File.WriteAllBytes(_path, data);
     }
 }

@@ -3,44 +3,34 @@ namespace UnityEngine.UI
 {
     public class Image : MonoBehaviour
     {
-        public float fillAmount { get; set; }
+        public float fillAmount;
     }
 
     public class Button : MonoBehaviour
     {
-        public Events.UnityEvent onClick { get; } = new Events.UnityEvent();
+        public Events.UnityEvent onClick = new Events.UnityEvent();
     }
 
     public class Text : MonoBehaviour
     {
         public virtual string text { get; set; }
-        public RectTransform rectTransform { get; } = new RectTransform();
-        public TextGenerator cachedTextGenerator { get; } = new TextGenerator();
+        public RectTransform rectTransform = new RectTransform();
+        public TextGenerator cachedTextGenerator = new TextGenerator();
 
-        public TextGenerationSettings GetGenerationSettings(Vector2 extents)
-        {
-            // 14 is Unity's default font size.
-            return new TextGenerationSettings { fontSize = 14, generationExtents = extents };
-        }
+        // 14 is Unity's default font size.
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents) =>
+            new TextGenerationSettings { fontSize = 14, generationExtents = extents };
     }
 }
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public class UnityEvent
     {
-        private UnityAction _calls;
+        private System.Action _calls;
 
-        public void AddListener(UnityAction call)
-        {
-            _calls += call;
-        }
+        public void AddListener(System.Action call) => _calls += call;
 
-        public void Invoke()
-        {
-            _calls?.Invoke();
-        }
+        public void Invoke() => _calls?.Invoke();
     }
 }

@@ -22,39 +22,27 @@ namespace UnityEngine
     {
         public float x;
         public float y;
-
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
     }
 
     public struct Rect
     {
-        public Vector2 size { get; set; }
+        public Vector2 size;
     }
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     public static class Application
     {
-        // A StreamingAssets folder beside the running program; the host may set another.
-        public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        // The host may set another.
+        public static string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
         public static event Action quitting;
 
         // Tells the host that the program quits; the process goes on.
-        public static void Quit()
-        {
-            quitting?.Invoke();
-        }
+        public static void Quit() => quitting?.Invoke();
     }
 
     public class GameObject
@@ -70,10 +58,7 @@ namespace UnityEngine
         {
         }
 
-        public T AddComponent<T>() where T : Component, new()
-        {
-            return new T { gameObject = this };
-        }
+        public T AddComponent<T>() where T : Component, new() => new T { gameObject = this };
     }
 
     public class Component
@@ -84,28 +69,25 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public Transform parent { get; set; }
+        public Transform parent;
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta { get; set; }
+        public Vector2 sizeDelta;
         public Rect rect => new Rect { size = sizeDelta };
     }
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void print(object message) => Console.WriteLine(message);
 
-        // With no player loop, the routine runs to its end here; the web requests it yields are done already.
+        // With no player loop, the routine runs to its end here; the web requests it yields are done when sent.
         public void StartCoroutine(IEnumerator routine)
         {
             while (routine.MoveNext())
@@ -133,8 +115,8 @@ namespace UnityEngine
     {
         public IList<UILineInfo> lines { get; } = new List<UILineInfo>();
 
-        // Stands in for font layout: every glyph advances half the font size, a line breaks after '\n',
-        // and a line that would pass the width wraps after its last space.
+        // Font layout: each glyph advances half the font size, a line breaks after '\n',
+        // and one that would pass the width wraps after its last space.
         public bool Populate(string str, TextGenerationSettings settings)
         {
             var glyphsPerLine = (int)(settings.generationExtents.x * 2 / settings.fontSize);
