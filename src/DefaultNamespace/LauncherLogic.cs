@@ -13,8 +13,8 @@ public class LauncherLogic : MonoBehaviour
     [SerializeField] private Text buttonState;
     [SerializeField] private Text versionText;
 
-    private readonly string _zipLink = "https://downloads.launcher-host.example/build.zip";
-    private readonly string _versionLink = "https://downloads.launcher-host.example/Version.txt";
+    [SerializeField] private string _zipLink = "https://downloads.launcher-host.example/build.zip";
+    [SerializeField] private string _versionLink = "https://downloads.launcher-host.example/Version.txt";
 
     private string _path;
     private string _zipPath;

@@ -1,6 +1,6 @@
 namespace DefaultNamespace
 {
-    // A version of the game, dotted numbers such as 1.0.2; a record, so == compares values.
+    // Dotted numbers such as 1.0.2; a record, so == compares values.
     public record Version
     {
         public static readonly Version VersionZero = new Version("0.0.0");

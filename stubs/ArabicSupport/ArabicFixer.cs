@@ -1,5 +1,4 @@
-// Stand-in for the ArabicSupport library, which NuGet does not serve: joins Arabic and Persian letters in their
-// presentation forms and lays each line out right to left for a left-to-right renderer.
+// Stand-in for the ArabicSupport library: joins Arabic and Persian letters and lays lines out right to left.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -12,9 +11,11 @@ namespace ArabicSupport
         private const string RightJoining = "آأؤإاةدذرزوىژ";
         private const string Alefs = "آأإا";
 
-        // Each letter's isolated form, followed by its final, initial and medial forms; and back.
-        private static readonly Dictionary<char, char> Isolated = new Dictionary<char, char>();
-        private static readonly Dictionary<char, char> Letter = new Dictionary<char, char>();
+        // Each letter's isolated form; its final, initial and medial forms follow.
+        private static readonly Dictionary<char, char> Isolated = new Dictionary<char, char>
+        {
+            ['پ'] = '\uFB56', ['چ'] = '\uFB7A', ['ژ'] = '\uFB8A', ['گ'] = '\uFB92'
+        };
 
         static ArabicFixer()
         {
@@ -23,14 +24,10 @@ namespace ArabicSupport
             {
                 if (letter < '\u063B' || letter > '\u0640')
                 {
-                    Add(letter, form);
+                    Isolated[letter] = form;
                     form += (char)Forms(letter);
                 }
             }
-            Add('پ', '\uFB56');
-            Add('چ', '\uFB7A');
-            Add('ژ', '\uFB8A');
-            Add('گ', '\uFB92');
         }
 
         public static string Fix(string str, bool showTashkeel, bool useHinduNumbers)
@@ -38,15 +35,10 @@ namespace ArabicSupport
             var text = new StringBuilder();
             foreach (var ch in str.Where(ch => showTashkeel || !IsHaraka(ch)))
             {
-                text.Append(useHinduNumbers && char.IsAsciiDigit(ch) ? (char)(ch + 0x0630) : Letter.GetValueOrDefault(ch, ch));
+                var letter = Isolated.FirstOrDefault(form => form.Value == ch).Key;
+                text.Append(useHinduNumbers && char.IsAsciiDigit(ch) ? (char)(ch + 0x0630) : letter > 0 ? letter : ch);
             }
             return string.Join("\n", Shape(text.ToString()).Split('\n').Select(RightToLeft));
-        }
-
-        private static void Add(char letter, char isolated)
-        {
-            Isolated[letter] = isolated;
-            Letter[isolated] = letter;
         }
 
         private static bool IsHaraka(char ch) => ch >= '\u064B' && ch <= '\u0652';
@@ -86,7 +78,7 @@ namespace ArabicSupport
             return result.ToString();
         }
 
-        // Reverses the line, each letter keeping its harakat after it and each run of Latin letters and digits its order.
+        // Each letter keeps its harakat after it, and each run of Latin letters and digits its order.
         private static string RightToLeft(string line)
         {
             var result = new StringBuilder();

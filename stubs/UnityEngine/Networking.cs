@@ -1,4 +1,4 @@
-// Stand-in for Unity's web requests (UnityEngine.Networking): fetches over HTTP with HttpClient, done when sent.
+// Stand-in for Unity's web requests: fetched with HttpClient, done when sent.
 using System.IO;
 using System.Net.Http;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events): only the members that the scripts in src/ call.
+// Stand-in for Unity's UI: only what src/ calls.
 namespace UnityEngine.UI
 {
     public class Image : MonoBehaviour
@@ -17,9 +17,7 @@ namespace UnityEngine.UI
         public RectTransform rectTransform = new RectTransform();
         public TextGenerator cachedTextGenerator = new TextGenerator();
 
-        // 14 is Unity's default font size.
-        public TextGenerationSettings GetGenerationSettings(Vector2 extents) =>
-            new TextGenerationSettings { fontSize = 14, generationExtents = extents };
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents) => new TextGenerationSettings { generationExtents = extents };
     }
 }
 

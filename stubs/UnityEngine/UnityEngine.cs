@@ -1,9 +1,7 @@
-// Stand-in for Unity (UnityEngine), a host these machines lack: only the members that the scripts in src/ call and the few
-// that example/ needs to build their scene. It draws nothing and has no player loop.
+// Stand-in for Unity: only what src/ and example/ call. It draws nothing and has no player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -21,7 +19,6 @@ namespace UnityEngine
     public struct Vector2
     {
         public float x;
-        public float y;
     }
 
     public struct Rect
@@ -36,12 +33,10 @@ namespace UnityEngine
 
     public static class Application
     {
-        // The host may set another.
-        public static string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        public static string streamingAssetsPath = AppContext.BaseDirectory + "StreamingAssets";
 
         public static event Action quitting;
 
-        // Tells the host that the program quits; the process goes on.
         public static void Quit() => quitting?.Invoke();
     }
 
@@ -63,7 +58,7 @@ namespace UnityEngine
 
     public class Component
     {
-        public GameObject gameObject { get; internal set; }
+        public GameObject gameObject;
         public Transform transform => gameObject.transform;
     }
 
@@ -74,20 +69,15 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
-        public Rect rect => new Rect { size = sizeDelta };
+        public Rect rect;
     }
 
-    public class Behaviour : Component
+    public class MonoBehaviour : Component
     {
         public bool enabled = true;
-    }
 
-    public class MonoBehaviour : Behaviour
-    {
         public static void print(object message) => Console.WriteLine(message);
 
-        // With no player loop, the routine runs to its end here; the web requests it yields are done when sent.
         public void StartCoroutine(IEnumerator routine)
         {
             while (routine.MoveNext())
@@ -107,7 +97,6 @@ namespace UnityEngine
 
     public struct TextGenerationSettings
     {
-        public int fontSize;
         public Vector2 generationExtents;
     }
 
@@ -115,11 +104,10 @@ namespace UnityEngine
     {
         public IList<UILineInfo> lines { get; } = new List<UILineInfo>();
 
-        // Font layout: each glyph advances half the font size, a line breaks after '\n',
-        // and one that would pass the width wraps after its last space.
+        // Each glyph advances 7, half Unity's default font size; a line breaks after '\n' or wraps after its last space.
         public bool Populate(string str, TextGenerationSettings settings)
         {
-            var glyphsPerLine = (int)(settings.generationExtents.x * 2 / settings.fontSize);
+            var glyphsPerLine = (int)settings.generationExtents.x / 7;
             var start = 0;
             lines.Clear();
             lines.Add(new UILineInfo());
