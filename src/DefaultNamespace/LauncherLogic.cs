@@ -96,7 +96,7 @@ public class LauncherLogic : MonoBehaviour
         State = LauncherState.Checking;
         var localVer = LocalVersionIdentifier();
         versionText.text = localVer.ToString();
-        var uwr = UnityWebRequest.Get(_versionLink);
+        using var uwr = UnityWebRequest.Get(_versionLink);
         yield return uwr.SendWebRequest();
         if(uwr.isHttpError || uwr.isNetworkError) {
             Debug.Log("Error Occured...");
@@ -149,7 +149,7 @@ public class LauncherLogic : MonoBehaviour
 
     private IEnumerator DownloadZip()
     {
-        UnityWebRequest uwr = new UnityWebRequest(_zipLink);
+        using UnityWebRequest uwr = new UnityWebRequest(_zipLink);
         if (File.Exists(_zipPath))
         {
             File.Delete(_zipPath);

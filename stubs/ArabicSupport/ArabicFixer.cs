@@ -33,10 +33,10 @@ namespace ArabicSupport
         public static string Fix(string str, bool showTashkeel, bool useHinduNumbers)
         {
             var text = new StringBuilder();
-            foreach (var ch in str.Where(ch => showTashkeel || !IsHaraka(ch)))
+            foreach (var ch in str)
             {
                 var letter = Isolated.FirstOrDefault(form => form.Value == ch).Key;
-                text.Append(useHinduNumbers && char.IsAsciiDigit(ch) ? (char)(ch + 0x0630) : letter > 0 ? letter : ch);
+                text.Append(letter > 0 ? letter : ch);
             }
             return string.Join("\n", Shape(text.ToString()).Split('\n').Select(RightToLeft));
         }

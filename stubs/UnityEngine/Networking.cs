@@ -5,7 +5,7 @@ using System.Text;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         private static readonly HttpClient Client = new HttpClient();
         private readonly string _url;
@@ -40,6 +40,10 @@ namespace UnityEngine.Networking
             }
             isDone = true;
             return new AsyncOperation();
+        }
+
+        public void Dispose()
+        {
         }
     }
 
